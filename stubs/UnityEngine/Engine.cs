@@ -51,7 +51,8 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Drops the objects not kept, builds the level and tells the scripts it is loaded.
+		/// Drops the objects not kept, builds the level, tells the scripts it is loaded and starts
+		/// them.
 		/// </summary>
 		public static void Load (string name) {
 			foreach (GameObject o in objects.ToArray()) {
@@ -67,6 +68,8 @@ namespace UnityEngine {
 			Awaken();
 			Flush();
 			Broadcast("OnLevelWasLoaded");
+			// The level's scripts start before any input reaches them.
+			Starts();
 		}
 
 		public static void Run (float seconds) {
@@ -82,12 +85,7 @@ namespace UnityEngine {
 		public static void Frame () {
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour b in Live()) {
-				if (!b.started) {
-					b.started = true;
-					Send(b, "Start");
-				}
-			}
+			Starts();
 			if (Time.timeScale > 0) {
 				Broadcast("FixedUpdate");
 				Physics();
@@ -112,6 +110,15 @@ namespace UnityEngine {
 			if (owner != null && routine.MoveNext()) {
 				WaitForSeconds wait = routine.Current as WaitForSeconds;
 				sleeping.Add((owner, routine, Time.time + (wait == null ? 0 : wait.seconds)));
+			}
+		}
+
+		static void Starts () {
+			foreach (MonoBehaviour b in Live()) {
+				if (!b.started) {
+					b.started = true;
+					Send(b, "Start");
+				}
 			}
 		}
 
