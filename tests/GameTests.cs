@@ -51,6 +51,16 @@ public class GameTests {
 	}
 
 	/// <summary>
+	/// Two taps pop the two melons over the player.
+	/// </summary>
+	static void Clear () {
+		Tap();
+		Run("wait 0.6");
+		Tap();
+		Run("wait 0.6");
+	}
+
+	/// <summary>
 	/// Runs left; the player ends 0.15 further per frame of waiting, plus one.
 	/// </summary>
 	static void RunLeft (string seconds) {
@@ -157,10 +167,7 @@ public class GameTests {
 		Assert.Equal(1, Find("Melon").rigidbody2D.gravityScale);
 		Assert.Equal("98", Get<Text>("TimeText").text);
 		Assert.Equal("Score: 0", Get<Text>("ScoreText").text);
-		Tap();
-		Run("wait 0.6");
-		Tap();
-		Run("wait 0.6");
+		Clear();
 		Assert.Equal("1x02", Application.loadedLevelName);
 		Assert.Equal(200 + 97 * 10 + 5000, PlayerPrefs.GetInt("1x01"));
 	}
@@ -180,10 +187,7 @@ public class GameTests {
 	public void LowerScoreLeavesAHigherBestAlone () {
 		PlayerPrefs.SetInt("1x01", 99999);
 		Play();
-		Tap();
-		Run("wait 0.6");
-		Tap();
-		Run("wait 0.6");
+		Clear();
 		Assert.Equal("1x02", Application.loadedLevelName);
 		Assert.Equal(99999, PlayerPrefs.GetInt("1x01"));
 	}
@@ -192,10 +196,7 @@ public class GameTests {
 	public void LastStageOfAWorldUnlocksTheNextAndGoesToTheMap () {
 		Application.LoadLevel("1x04");
 		Run("wait 3.1");
-		Tap();
-		Run("wait 0.6");
-		Tap();
-		Run("wait 0.6");
+		Clear();
 		Assert.Equal("Map", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("W2"));
 		Assert.True(PlayerPrefs.GetInt("1x04") > 5000);

@@ -164,6 +164,7 @@ namespace UnityEngine {
 				Remove(o);
 			}
 			doomed.Clear();
+			contacts.RemoveWhere(pair => pair.Item1 == null || pair.Item2 == null);
 		}
 
 		static void Remove (GameObject o) {
