@@ -39,11 +39,12 @@ public class GameTests {
 	}
 
 	/// <summary>
-	/// From the main menu to 1x01, the presentation seen; then past the countdown.
+	/// From the main menu to 1x01, the presentation seen; then, unless told otherwise, past the
+	/// countdown.
 	/// </summary>
-	static void Play () {
+	static void Play (string seconds = "3.1") {
 		PlayerPrefs.SetInt("Interface", 1);
-		Run("click Menu loadMap", "click Buttons LoadMap1", "wait 3.1");
+		Run("click Menu loadMap", "click Buttons LoadMap1", "wait " + seconds);
 	}
 
 	static void Tap () {
@@ -155,8 +156,7 @@ public class GameTests {
 
 	[Fact]
 	public void StageCountsDownThenSavesTheBestScoreWhenCleared () {
-		PlayerPrefs.SetInt("Interface", 1);
-		Run("click Menu loadMap", "click Buttons LoadMap1", "wait 0.5");
+		Play("0.5");
 		Assert.Equal("2", Get<Text>("CountDownText").text);
 		Run("wait 1");
 		Assert.Equal("1", Get<Text>("CountDownText").text);
@@ -344,8 +344,7 @@ public class GameTests {
 
 	[Fact]
 	public void EnemiesAppearAtASideEdgeAfterFourSecondsThenNowAndThen () {
-		PlayerPrefs.SetInt("Interface", 1);
-		Run("click Menu loadMap", "click Buttons LoadMap1", "wait 3.9");
+		Play("3.9");
 		Assert.Equal(0, Count("Enemy(Clone)"));
 		Run("wait 0.2");
 		Assert.Equal(25 / 3f, Mathf.Abs(Find("Enemy(Clone)").transform.position.x), 3);
@@ -355,8 +354,7 @@ public class GameTests {
 
 	[Fact]
 	public void WallsStartAtTheSideEdgesAndCloseInEachFrame () {
-		PlayerPrefs.SetInt("Interface", 1);
-		Run("click Menu loadMap", "click Buttons LoadMap1");
+		Play("0");
 		Assert.Equal(25 / 3f, Find("WallR").transform.position.x, 3);
 		Run("wait 1");
 		Assert.Equal(25 / 3f - 0.1f, Find("WallR").transform.position.x, 3);
