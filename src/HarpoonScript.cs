@@ -41,7 +41,7 @@ public class HarpoonScript : MonoBehaviour {
 		if (transform.position.y < targetPosition.y) {
 			float distCovered = (Time.time - startTime) * speed; //Velocidad a la que sube el harpón
 			float fracJourney = distCovered / journeyLength;
-			transform.position = Vector2.Lerp (harpoonPosition, targetPosition, fracJourney); //Movimiento
+			transform.position = fracJourney < 1 ? Vector2.Lerp (harpoonPosition, targetPosition, fracJourney) : targetPosition; //Movimiento
 			// Once the harpoon has climbed past ropeCount segment heights, the next segment goes
 			// ropeCount heights below it, so the rope stays attached to the start point.
 			if (transform.position.y > harpoonY + (rope.renderer.bounds.size.y * ropeCount)){ //El harpon sube lo suficiente como para poner la siguiente cuerda
@@ -49,10 +49,10 @@ public class HarpoonScript : MonoBehaviour {
 				actualRope.transform.parent = transform;
 				ropeCount++;
 			}
-		} else if (transform.position.y == targetPosition.y && !done) {
+		} else if (transform.position.y >= targetPosition.y && !done) {
 
-			// Lerp clamps its fraction to 1, so the exact equality is reached. The flag keeps the
-			// last segment and sprite swap to a single run.
+			// The journey ends on the target itself, as Lerp can round just off it. The flag keeps
+			// the last segment and sprite swap to a single run.
 			done = true;
 			actualRope = (GameObject)Instantiate (rope, new Vector2 (transform.position.x, transform.position.y - (rope.renderer.bounds.size.y * ropeCount)), Quaternion.identity);
 			actualRope.transform.parent = transform;

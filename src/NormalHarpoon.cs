@@ -36,7 +36,7 @@ public class NormalHarpoon : MonoBehaviour {
 		if (transform.position.y < targetPosition.y) {
 			float distCovered = (Time.time - startTime) * speed; //Velocidad a la que sube el harpón
 			float fracJourney = distCovered / journeyLength;
-			transform.position = Vector2.Lerp (harpoonPosition, targetPosition, fracJourney); //Movimiento
+			transform.position = fracJourney < 1 ? Vector2.Lerp (harpoonPosition, targetPosition, fracJourney) : targetPosition; //Movimiento
 			// A new segment is added after each further segment height climbed, placed at the
 			// trailing end of the rope.
 			if (transform.position.y > harpoonY + (rope.renderer.bounds.size.y * ropeCount)){ //El harpon sube lo suficiente como para poner la siguiente cuerda
@@ -44,9 +44,9 @@ public class NormalHarpoon : MonoBehaviour {
 				actualRope.transform.parent = transform;
 				ropeCount++;
 			}
-		} else if (transform.position.y == targetPosition.y) {
-			// Lerp clamps its fraction to 1, so the target is hit exactly. The rope segments are
-			// children and are destroyed with the harpoon.
+		} else if (transform.position.y >= targetPosition.y) {
+			// The journey ends on the target itself, as Lerp can round just off it. The rope
+			// segments are children and are destroyed with the harpoon.
 			Destroy(this.gameObject);
 		}
 	}

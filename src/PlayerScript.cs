@@ -46,6 +46,7 @@ public class PlayerScript : MonoBehaviour {
 	private float ladderPosY;
 	private float groundY;
 	private int weapon;
+	private int weaponPickups;
 
 	void Start () {
 		anim = GetComponent<Animator>();
@@ -222,8 +223,7 @@ public class PlayerScript : MonoBehaviour {
 			if (coll.gameObject.tag == "Electro") {
 				weapon = 1;
 				Destroy (coll.gameObject);
-				// Each pickup starts its own 30 s timer; an earlier timer can reset the weapon to
-				// 0 before a newer pickup's time is up.
+				// Each pickup starts a 30 s timer; only the newest one resets the weapon to 0.
 				StartCoroutine(weaponTime());
 			} else if (coll.gameObject.tag == "Indie") {
 				weapon = 2;
@@ -341,8 +341,12 @@ public class PlayerScript : MonoBehaviour {
 	}
 
 	private IEnumerator weaponTime(){
+		int pickup = ++weaponPickups;
 		yield return new WaitForSeconds(30);
-		weapon = 0;
+		// A newer pickup's timer is left to end its weapon.
+		if (pickup == weaponPickups) {
+			weapon = 0;
+		}
 	}
 
 	private void Glow(){

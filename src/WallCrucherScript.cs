@@ -14,10 +14,10 @@ public class WallCrucherScript : MonoBehaviour {
 
 	void Update()
 	{
-		// The step is per frame, not per second, so the walls close in faster at higher frame
-		// rates, even while the time scale is zero.
-		wallL.transform.position = new Vector2 (wallL.transform.position.x + 0.002f, 0);
-		wallR.transform.position = new Vector2 (wallR.transform.position.x -0.002f, 0);
+		// 0.1 a second, so the walls close in at one pace at any frame rate and stop while the
+		// time scale is zero.
+		wallL.transform.position = new Vector2 (wallL.transform.position.x + 0.1f * Time.deltaTime, 0);
+		wallR.transform.position = new Vector2 (wallR.transform.position.x -0.1f * Time.deltaTime, 0);
 	}
 	
 

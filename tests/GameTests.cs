@@ -255,6 +255,11 @@ public class GameTests {
 		Assert.Equal(1, Count("NormalHarpoon(Clone)"));
 		Run("wait 1");
 		Assert.Equal(0, Count("NormalHarpoon(Clone)"));
+		// Standing a little higher, the rise rounds just short of the top.
+		Find("Player").transform.position = new Vector2(Player().x, -3.45f);
+		Tap();
+		Run("wait 1");
+		Assert.Equal(0, Count("NormalHarpoon(Clone)"));
 		Run("touch 400 240", "move 300 240", "lift", "wait 0.1");
 		Assert.Equal(-1, Find("Player").transform.localScale.x);
 		Run("touch 400 240", "move 400 340", "wait 0.5", "lift");
@@ -324,6 +329,10 @@ public class GameTests {
 		Assert.Equal("harpoon2", staying.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.All(staying.GetComponentsInChildren<SpriteRenderer>().Skip(1), r => Assert.Equal("rope2", r.sprite.name));
 		Assert.Equal(1, Count("Melon"));
+		Find("Player").transform.position = new Vector2(Player().x, -3.45f);
+		Tap();
+		Run("wait 1");
+		Assert.Equal("harpoon2", Find("Harpoon(Clone)").GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	[Fact]
@@ -359,5 +368,9 @@ public class GameTests {
 		Run("wait 1");
 		Assert.Equal(25 / 3f - 0.1f, Find("WallR").transform.position.x, 3);
 		Assert.Equal(-25 / 3f + 0.1f, Find("WallL").transform.position.x, 3);
+		Run("key Escape");
+		float paused = Find("WallR").transform.position.x;
+		Run("wait 1");
+		Assert.Equal(paused, Find("WallR").transform.position.x);
 	}
 }

@@ -25,11 +25,11 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// t is clamped to [0, 1], and the ends come out exactly as a and b.
+		/// t is clamped to [0, 1]; a + (b - a) t, so at t = 1 a rounding can leave it just off b.
 		/// </summary>
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) {
 			t = System.Math.Clamp(t, 0, 1);
-			return new Vector2(a.x * (1 - t) + b.x * t, a.y * (1 - t) + b.y * t);
+			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		}
 
 		public override string ToString () {
