@@ -37,10 +37,9 @@ public class GameManagerScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// This local hides the score field, so the field is not touched; with values 0 to 4, logos
-		// spawn in about three stages out of five.
-		int score = Random.Range (0, 5);
-		if (score < 3)
+		// With values 0 to 4, logos spawn in about three stages out of five.
+		int logoChance = Random.Range (0, 5);
+		if (logoChance < 3)
 		{
 			StartCoroutine (SpawnLogo ());
 		}
@@ -105,11 +104,11 @@ public class GameManagerScript : MonoBehaviour {
 		switch (Application.loadedLevelName){
 		case "1x04":
 			PlayerPrefs.SetInt ("W2",1);
-			int newScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
+			int bestScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
 			// The stored best already includes the 5000 bonus, so the new score gets the same
 			// bonus before it is compared; only a higher value is written.
-			if ( newScore >= score + 5000){
-				PlayerPrefs.SetInt ( Application.loadedLevelName, newScore );
+			if ( bestScore >= score + 5000){
+				PlayerPrefs.SetInt ( Application.loadedLevelName, bestScore );
 			}else{
 				PlayerPrefs.SetInt ( Application.loadedLevelName, score + 5000 );
 			}
@@ -118,9 +117,9 @@ public class GameManagerScript : MonoBehaviour {
 			
 		case "2x04":
 			PlayerPrefs.SetInt ("W3",1);
-			newScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
-			if ( newScore >= score + 5000){
-				PlayerPrefs.SetInt ( Application.loadedLevelName, newScore );
+			bestScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
+			if ( bestScore >= score + 5000){
+				PlayerPrefs.SetInt ( Application.loadedLevelName, bestScore );
 			}else{
 				PlayerPrefs.SetInt ( Application.loadedLevelName, score + 5000 );
 			}
@@ -128,9 +127,9 @@ public class GameManagerScript : MonoBehaviour {
 			break;
 		case "3x04":
 			PlayerPrefs.SetInt ("W4",1);
-			newScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
-			if ( newScore >= score + 5000){
-				PlayerPrefs.SetInt ( Application.loadedLevelName, newScore );
+			bestScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
+			if ( bestScore >= score + 5000){
+				PlayerPrefs.SetInt ( Application.loadedLevelName, bestScore );
 			}else{
 				PlayerPrefs.SetInt ( Application.loadedLevelName, score + 5000 );
 			}
@@ -138,9 +137,9 @@ public class GameManagerScript : MonoBehaviour {
 			break;
 		case "4x04":
 			PlayerPrefs.SetInt ("W5",1);
-			newScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
-			if ( newScore >= score + 5000){
-				PlayerPrefs.SetInt ( Application.loadedLevelName, newScore );
+			bestScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
+			if ( bestScore >= score + 5000){
+				PlayerPrefs.SetInt ( Application.loadedLevelName, bestScore );
 			}else{
 				PlayerPrefs.SetInt ( Application.loadedLevelName, score + 5000 );
 			}
@@ -148,9 +147,9 @@ public class GameManagerScript : MonoBehaviour {
 			Application.LoadLevel("Map");	
 			break;
 		case "5x04":
-			newScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
-			if ( newScore >= score + 5000){
-				PlayerPrefs.SetInt ( Application.loadedLevelName, newScore );
+			bestScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
+			if ( bestScore >= score + 5000){
+				PlayerPrefs.SetInt ( Application.loadedLevelName, bestScore );
 			}else{
 				PlayerPrefs.SetInt ( Application.loadedLevelName, score + 5000 );
 			}
@@ -163,9 +162,9 @@ public class GameManagerScript : MonoBehaviour {
 		}
 			} else {
 				Debug.Log (Application.loadedLevelName);
-				int newScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
-				if ( newScore >= score + 5000){
-					PlayerPrefs.SetInt ( Application.loadedLevelName, newScore );
+				int bestScore = PlayerPrefs.GetInt ( Application.loadedLevelName ); 
+				if ( bestScore >= score + 5000){
+					PlayerPrefs.SetInt ( Application.loadedLevelName, bestScore );
 				}else{
 					PlayerPrefs.SetInt ( Application.loadedLevelName, score + 5000 );
 				}

@@ -79,8 +79,8 @@ public class MenuManager : MonoBehaviour {
 	{
 		// A missing key reads as 0, so the presentation scene runs until something saves a
 		// non-zero "Interface" value.
-		int score = PlayerPrefs.GetInt ("Interface");
-		if (score == 0) {
+		int interfaceShown = PlayerPrefs.GetInt ("Interface");
+		if (interfaceShown == 0) {
 			
 			Application.LoadLevel("InterfacePresentation");
 		} else {
